@@ -40,7 +40,7 @@ namespace UnityEngine
         public override string ToString() => $"({x:0.##}, {y:0.##}, {z:0.##}, {w:0.##})";
     }
 
-    public enum KeyCode { Space, E }
+    public enum KeyCode { Space }
 
     public static class Time { public static float time, deltaTime; }
 
