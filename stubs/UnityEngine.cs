@@ -223,9 +223,8 @@ namespace UnityEngine
             var o = ray.origin;
             hitInfo = new RaycastHit
             {
-                collider = Engine.Live<Collider>()
-                    .Where(c => c.ClosestPoint(o).x == o.x && c.ClosestPoint(o).y == o.y && c.transform.position.z + c.size.z / 2 >= o.z)
-                    .OrderBy(c => c.ClosestPoint(o).z).FirstOrDefault()
+                collider = (from c in Engine.Live<Collider>() let p = c.ClosestPoint(o)
+                            where p.x == o.x && p.y == o.y && p.z >= o.z orderby p.z select c).FirstOrDefault()
             };
             return hitInfo.collider != null;
         }
