@@ -170,6 +170,7 @@ public class JobTests
         Assert.Equal(10, Noise());
         Play("wait 4.9");
         Assert.DoesNotContain("Loaded scene 6", log.ToString());
+        Assert.Single(Copies());
         Play("");
         Assert.Contains("Loaded scene 6", log.ToString());
     }

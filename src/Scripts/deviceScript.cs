@@ -125,6 +125,7 @@ public class deviceScript : MonoBehaviour
             //camera shake
             CinemachineShake.Instance.ShakeCamera(10f, 5.5f);
             print("shaking");
+            close = false;
         }
 
     }
