@@ -108,29 +108,29 @@ public static class Host
         Engine.Frame(FrameTime);
     }
 
-    static float F(string s) => float.Parse(s, System.Globalization.CultureInfo.InvariantCulture);
+    static float Number(string s) => float.Parse(s, System.Globalization.CultureInfo.InvariantCulture);
 
     // one line of input, then its frame
     public static void Run(string line)
     {
-        var w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-        switch (w.FirstOrDefault())
+        var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        switch (words.FirstOrDefault())
         {
             case null: break;
-            case "press": Input.keysDown.Add(w[1]); break;
-            case "mouse": Input.mousePosition = new Vector3(F(w[1]), F(w[2]), 0); break;
-            case "hold": Input.buttonsHeld.Add(int.Parse(w[1])); break;
-            case "release": Input.buttonsHeld.Remove(int.Parse(w[1])); break;
-            case "axis": Input.axes[string.Join(" ", w[1..^1])] = F(w[^1]); break;
-            case "go": Find(w[1]).transform.position = new Vector3(F(w[2]), F(w[3]), F(w[4])); break;
-            case "hide": Find(w[1]).SetActive(false); break;
-            case "show": Find(w[1]).SetActive(true); break;
+            case "press": Input.keysDown.Add(words[1]); break;
+            case "mouse": Input.mousePosition = new Vector3(Number(words[1]), Number(words[2]), 0); break;
+            case "hold": Input.buttonsHeld.Add(int.Parse(words[1])); break;
+            case "release": Input.buttonsHeld.Remove(int.Parse(words[1])); break;
+            case "axis": Input.axes[string.Join(" ", words[1..^1])] = Number(words[^1]); break;
+            case "go": Find(words[1]).transform.position = new Vector3(Number(words[2]), Number(words[3]), Number(words[4])); break;
+            case "hide": Find(words[1]).SetActive(false); break;
+            case "show": Find(words[1]).SetActive(true); break;
             case "click":
-                var script = Find(w[1]).GetComponents<MonoBehaviour>().First(s => s.GetType().GetMethod(w[2]) != null);
-                script.GetType().GetMethod(w[2]).Invoke(script, w.Length > 3 ? new object[] { Find(w[3]).transform } : null);
+                var script = Find(words[1]).GetComponents<MonoBehaviour>().First(s => s.GetType().GetMethod(words[2]) != null);
+                script.GetType().GetMethod(words[2]).Invoke(script, words.Length > 3 ? new object[] { Find(words[3]).transform } : null);
                 break;
             case "wait":
-                for (int i = (int)Math.Round(F(w[1]) / FrameTime); i > 0; i--) Engine.Frame(FrameTime);
+                for (int i = (int)Math.Round(Number(words[1]) / FrameTime); i > 0; i--) Engine.Frame(FrameTime);
                 return;
             case "look": Look(); return;
             default: Console.WriteLine("unknown command: " + line); return;

@@ -21,10 +21,10 @@ public class JobTests
     }
 
     static void Play(params string[] lines) { foreach (var line in lines) Host.Run(line); }
-    static GameObject Obj(string name) => GameObject.Find(name);
-    static bool Shown(string name) => Obj(name).activeInHierarchy;
-    static string Text(string name) => Obj(name).GetComponent<TextMeshProUGUI>().text;
-    static float Noise() => Obj("CM vcam").GetComponent<CinemachineBasicMultiChannelPerlin>().m_AmplitudeGain;
+    static GameObject Find(string name) => GameObject.Find(name);
+    static bool Shown(string name) => Find(name).activeInHierarchy;
+    static string Text(string name) => Find(name).GetComponent<TextMeshProUGUI>().text;
+    static float Noise() => Find("CM vcam").GetComponent<CinemachineBasicMultiChannelPerlin>().m_AmplitudeGain;
     static GameObject[] Copies() => Engine.objects.Where(g => g.name == "Disc (Clone)").ToArray();
 
     [Fact]
@@ -128,18 +128,18 @@ public class JobTests
         Play("mouse 60 0");
         Assert.True(Shown("CD Glow"));
         Play("go Player 62 0 0", "press e", "go Player 70 0 0", "wait 3");
-        Assert.Equal(70, Obj("CD").transform.position.x, 2);
+        Assert.Equal(70, Find("CD").transform.position.x, 2);
         Play("press e", "go Player 70 10 0", "wait 1");
-        Assert.Equal(0, Obj("CD").transform.position.y);
+        Assert.Equal(0, Find("CD").transform.position.y);
     }
 
     [Fact]
     public void CdIsPickedUpAndDropped()
     {
         Play("click CD MoveItem Player");
-        Assert.Equal(Obj("Player").transform, Obj("CD").transform.parent);
+        Assert.Equal(Find("Player").transform, Find("CD").transform.parent);
         Play("click CD StopMovingItem Player");
-        Assert.Null(Obj("CD").transform.parent);
+        Assert.Null(Find("CD").transform.parent);
     }
 
     [Fact]
@@ -148,8 +148,8 @@ public class JobTests
         Play("mouse 80 0");
         Assert.True(Shown("Device Glow") && Shown("Device Hover"));
         Play("go Player 81 0 0", "press e");
-        Assert.Equal(Obj("Device Spawn").transform, Copies().Single().transform.parent);
-        Assert.Null(Obj("Device"));
+        Assert.Equal(Find("Device Spawn").transform, Copies().Single().transform.parent);
+        Assert.Null(Find("Device"));
     }
 
     [Fact]
@@ -159,14 +159,14 @@ public class JobTests
         var copy = Copies().Single().transform;
         Assert.Equal((100f, 2.9f, 0f), (copy.position.x, copy.position.y, copy.position.z));
         Assert.Equal((-0.5, 0.5, 0.5, 0.5), (Math.Round(copy.rotation.x, 3), Math.Round(copy.rotation.y, 3), Math.Round(copy.rotation.z, 3), Math.Round(copy.rotation.w, 3)));
-        Assert.Null(Obj("Center"));
+        Assert.Null(Find("Center"));
     }
 
     [Fact]
     public void LastDeviceShakesTheCameraAndLoadsScene6After5s()
     {
         Play("go Player 121 0 0", "press e");
-        Assert.Equal(Obj("Device2 Spawn").transform, Copies().First().transform.parent);
+        Assert.Equal(Find("Device2 Spawn").transform, Copies().First().transform.parent);
         Assert.Equal(10, Noise());
         Play("wait 4.9");
         Assert.DoesNotContain("Loaded scene 6", log.ToString());
@@ -190,7 +190,7 @@ public class JobTests
         Play("go Player 47 0 0", "press e", "go Player 64 0 0", "press e", "go Player 84 0 0", "press e", "wait 1");
         Assert.DoesNotContain("close enough", log.ToString());
         Assert.False(Shown("PrintOut"));
-        Assert.Equal(60, Obj("CD").transform.position.x);
+        Assert.Equal(60, Find("CD").transform.position.x);
         Assert.Empty(Copies());
     }
 
@@ -213,14 +213,14 @@ public class JobTests
     [Fact]
     public void CenterWithoutSpawnOrCdLogsAndDestroysNothing()
     {
-        var center = Obj("Center").GetComponent<deviceScript>();
+        var center = Find("Center").GetComponent<deviceScript>();
         center.OTI_Transform = null;
         Play("go Player 101 0 0", "press e");
         Assert.Contains("OTI_Transform is not assigned.", log.ToString());
         center.objectToInstantiate = null;
         Play("");
         Assert.Contains("objectToInstantiate is not assigned.", log.ToString());
-        Assert.NotNull(Obj("Center"));
+        Assert.NotNull(Find("Center"));
         Assert.Empty(Copies());
     }
 
@@ -239,7 +239,7 @@ public class JobTests
     [Fact]
     public void PrintOutOnADeviceTaggedObjectHidesTheObject()
     {
-        Obj("Printer").tag = "Device";
+        Find("Printer").tag = "Device";
         Play("go Player 41 0 0", "press e");
         Assert.True(Shown("PrintOut"));
         Assert.False(Shown("Printer"));
